@@ -181,7 +181,7 @@ namespace UnityEngine {
 
 		public static void Step() {
 			time += step;
-			foreach (var script in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList()) Start(script);
+			foreach (var script in Active<MonoBehaviour>().ToList()) Start(script);
 
 			var boxes = Boxes().ToList();
 			var now = new HashSet<(Collider, Collider)>();
@@ -221,8 +221,9 @@ namespace UnityEngine {
 			if (routine.MoveNext()) routines.Add((owner, routine, time + ((routine.Current as WaitForSeconds)?.seconds ?? step)));
 		}
 
-		static IEnumerable<Collider> Boxes() =>
-			objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled);
+		static IEnumerable<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>());
+
+		static IEnumerable<Collider> Boxes() => Active<Collider>().Where(c => c.enabled);
 
 		static bool Meet(Collider box, Vector3 point, float reach) =>
 			Math.Abs(box.transform.position.x - point.x) < reach && Math.Abs(box.transform.position.y - point.y) < reach;
