@@ -92,13 +92,13 @@ public static class Game {
 
 	static void ClassroomScene() {
 		var room = Room<ClassRoom>(2.73f, -0.84f);
-		Litter<DirtITemPick>(room.dirtArrows, litter => litter.classRoom = room.gameObject);
+		Litter<DirtItemPick>(room.dirtArrows, litter => litter.classRoom = room.gameObject);
 		Tool("broom", 0, room.toolsTray, room.liquids, room.checkAndChangeScreen, "dust");
 	}
 
 	static void LabortaryScene() {
 		var lab = Room<Labortary>(-4.58f, -1.76f);
-		Litter<DirtITemPickLab>(lab.dirtArrows, litter => litter.labortary = lab.gameObject);
+		Litter<DirtItemPickLab>(lab.dirtArrows, litter => litter.labortary = lab.gameObject);
 		lab.placeItems = Placing(lab.enableToolsTray, "flask", "tube");
 		Tool("web", 1, lab.toolsTray, lab.liquids, lab.checkAndChangeScreen, "cobweb");
 		Tool("duster", 2, lab.toolsTray, lab.liquids, lab.checkAndChangeScreen, "stain");
@@ -107,7 +107,7 @@ public static class Game {
 
 	static void LibraryScene() {
 		var library = Room<Library>(-0.8f, 2.071f);
-		Litter<DirtITemPickLibrary>(library.dirtArrows, litter => litter.library = library.gameObject);
+		Litter<DirtItemPickLibrary>(library.dirtArrows, litter => litter.library = library.gameObject);
 		library.placeItems = Placing(library.enableNextBtn, "book", "globe");
 		Tool("duster", 2, library.toolsTray, library.liquids, library.checkAndEnableNextTasks, "dust");
 		Btn("back", library.backBtnClick);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class DirtITemPick : MonoBehaviour {
+public class DirtItemPick : MonoBehaviour {
 	public Vector3 initPos;
 	public GameObject classRoom;
 	public int infoIndex;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class DirtITemPickLab : MonoBehaviour {
+public class DirtItemPickLab : MonoBehaviour {
 	public Vector3 initPos;
 	public GameObject labortary;
 	public int infoIndex;

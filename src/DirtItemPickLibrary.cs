@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class DirtITemPickLibrary : MonoBehaviour {
+public class DirtItemPickLibrary : MonoBehaviour {
 	public Vector3 initPos;
 	public GameObject library;
 	public int infoIndex;
