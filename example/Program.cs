@@ -158,7 +158,7 @@ public static class Game {
 			info.dirtType = dirtType;
 			info.arrow = tool.dirtArrows[i] = Obj(spot.name + "Arrow", 0, 1, spot, false);
 		}
-		tool.OnMyEvent = new MyEvent();
+		tool.OnMyEvent = new OnCleaningComplete();
 		tool.OnMyEvent.AddListener(_ => done());
 	}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class MyEvent : UnityEngine.Events.UnityEvent<string> {}
+public class OnCleaningComplete : UnityEngine.Events.UnityEvent<string> {}
 
 public class CleanToolDrag : MonoBehaviour {
 	public Vector3 initPos;
@@ -15,7 +15,7 @@ public class CleanToolDrag : MonoBehaviour {
 	private FlurryAnalyticsScript FAS;
 	private HeyZapScript heyzap;
 	public bool canDrag = true;
-	public MyEvent OnMyEvent;
+	public OnCleaningComplete OnMyEvent;
 	void Start(){
 		soundController = GameObject.FindGameObjectWithTag("Sounds").GetComponent<SoundController>();
 		FAS = GameObject.FindGameObjectWithTag("FAS").GetComponent<FlurryAnalyticsScript>();
