@@ -63,7 +63,7 @@ public class CleanToolCollide : MonoBehaviour {
 		if(otherInfoScript != null){
 			if(otherInfoScript.dirtType == cleaningInfoScript.dirtType){
 				Color col = other.gameObject.GetComponent<SpriteRenderer>().color;
-				other.gameObject.GetComponent<SpriteRenderer>().color = new Color(col.r, col.g, col.b, col.a - (0.005f));
+				other.gameObject.GetComponent<SpriteRenderer>().color = new Color(col.r, col.g, col.b, col.a - 0.005f);
 				if(col.a <= 0.1)
 				{
 					soundController.smallSuccessSound();
